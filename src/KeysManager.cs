@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public class KeysManager : MonoBehaviour
 {
+    public Text keysText;
 
 
 
@@ -13,9 +14,10 @@ public class KeysManager : MonoBehaviour
         AddKeys();
     }
     /// <summary>
-    /// The body is empty, so the many calls from other scripts have no effect.
+    /// Shows the remaining keys; called after every change of them.
     /// </summary>
     public void AddKeys()
     {
+        keysText.text = GlobalData.Instance.remainingKeys.ToString();
     }
 }
