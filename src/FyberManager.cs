@@ -209,6 +209,8 @@ public class FyberManager : MonoBehaviour
             case AdFormat.REWARDED_VIDEO:// handling case of rewarded video
                     GameObject.Find("Radio").GetComponent<PlayMusic>().MuteUnmute(false);
                 Debug.Log("rewarded video closed with result: " + result.Status + "and message: " + result.Message);
+                // A video closed early or ended by an error earns nothing.
+                if (result.Status != AdStatus.OK || result.Message != "CLOSE_FINISHED") break;
 
                 // The reward depends on the static AdsManager.currencyType at the moment the video
                 // finishes. It has a single value, so at most one of these branches runs.

@@ -121,7 +121,7 @@ public class InGameController : MonoBehaviour
             Timer--;
             // Decrements before display, so Timer 90 first shows "1:29". WaitForSeconds uses
             // scaled time, so pausing also pauses the countdown.
-            TimerCountdown.text = ((int)(Timer / 60)).ToString() + ":" + ((Timer) % 60).ToString();
+            TimerCountdown.text = ((int)(Timer / 60)).ToString() + ":" + ((Timer) % 60).ToString("00");
             yield return new WaitForSeconds(1);
         }
         TimerCountdown.text = ("0:00");

@@ -1,11 +1,13 @@
 // Stand-in for Fyber's ad SDK, an ad service that isn't rebuilt here: a request is answered at once,
 // with an ad when the SDK was last started with an app id, else with a RequestError; an ad that
-// starts says that it plays and finishes.
+// starts says that it plays and finishes, watched to the end.
 using System;
 
 namespace FyberPlugin
 {
     public enum AdFormat { INTERSTITIAL, REWARDED_VIDEO }
+
+    public enum AdStatus { OK, Error }
 
     public class Settings { }
 
@@ -63,14 +65,14 @@ namespace FyberPlugin
         {
             Console.WriteLine(AdFormat + " ad plays");
             FyberCallback.AdStarted?.Invoke(this);
-            FyberCallback.AdFinished?.Invoke(new AdResult { AdFormat = AdFormat, Status = "OK", Message = "watched to the end" });
+            FyberCallback.AdFinished?.Invoke(new AdResult { AdFormat = AdFormat, Status = AdStatus.OK, Message = "CLOSE_FINISHED" });
         }
     }
 
     public class AdResult
     {
         public AdFormat AdFormat;
-        public string Status;
+        public AdStatus Status;
         public string Message;
     }
 

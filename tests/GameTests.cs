@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using FyberPlugin;
 using Prime31;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -201,6 +202,10 @@ public class GameTests
         Find("MenuManager").SendMessage("WatchAdForKeys", null);
         Assert.Equal(5, GlobalData.Instance.remainingKeys);
         Assert.Equal(1, Count("ad plays"));
+        GlobalData.Instance.remainingKeys = 4;
+        FyberCallback.AdFinished(new AdResult { AdFormat = AdFormat.REWARDED_VIDEO, Status = AdStatus.OK, Message = "CLOSE_ABORTED" });
+        FyberCallback.AdFinished(new AdResult { AdFormat = AdFormat.REWARDED_VIDEO, Status = AdStatus.Error, Message = "CLOSE_FINISHED" });
+        Assert.Equal(4, GlobalData.Instance.remainingKeys);
     }
 
     [Fact]
