@@ -129,7 +129,7 @@ public class FyberManager : MonoBehaviour
         Debug.Log("AD Available " + ad.AdFormat.ToString());
        
         // Every available ad is shown at once, so a request here means request and show.
-        switch ((AdFormat)ad.AdFormat)
+        switch (ad.AdFormat)
         {
             case AdFormat.INTERSTITIAL:
                 interstitialAd = ad;
@@ -179,7 +179,7 @@ public class FyberManager : MonoBehaviour
         
         // Clears the cache again for ads started by a path other than ShowInterstitial or
         // ShowVideo.
-        switch ((AdFormat)ad.AdFormat)
+        switch (ad.AdFormat)
         {
             case AdFormat.INTERSTITIAL:
                 interstitialAd = null;

@@ -31,7 +31,7 @@ public class InGameController : MonoBehaviour
     {
         startPoint = GameObject.Find("Start").GetComponent<Transform>();
         // LoadDetails.carToLoad must be a valid index into Cars.
-        Player = (GameObject)Instantiate(Cars[LoadDetails.carToLoad]);
+        Player = Instantiate(Cars[LoadDetails.carToLoad]);
         Player.tag = "Player";
         playpauseImage = GameObject.Find("Left (1)").GetComponent<Image>();
 

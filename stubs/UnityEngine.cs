@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         public string name;
 
-        public static Object Instantiate(Object original) { return ((GameObject)original).Clone(null); }
+        public static T Instantiate<T>(T original) where T : Object { return (original as GameObject).Clone(null) as T; }
 
         public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
     }
