@@ -32,7 +32,7 @@ public class FyberManager : MonoBehaviour
     void Start()
     {
         // start fyber sdk with your appId and securityToken
-        Settings settings = Fyber
+        Fyber
             .With(appId)
             .WithSecurityToken(securityToken)
             .Start();

@@ -173,8 +173,7 @@ public class KeysManager1 : MonoBehaviour
 
                 String Title = " هجولة الخطر ";
                 String text = " لديك خمس مفاتيح جديدة ، العب الان ";
-                int id = PlayerPrefs.GetInt("notfid", 0);
-                id = Prime31.EtceteraAndroid.scheduleNotification((long)(noOfSeconds), Title, text, text, string.Empty, -1);
+                int id = Prime31.EtceteraAndroid.scheduleNotification((long)(noOfSeconds), Title, text, text, string.Empty, -1);
 
                 PlayerPrefs.SetInt("notfid", id);
 

@@ -9,8 +9,6 @@ namespace FyberPlugin
 
     public enum AdStatus { OK, Error }
 
-    public class Settings { }
-
     public class Fyber
     {
         static string startedAppId = string.Empty;
@@ -27,11 +25,10 @@ namespace FyberPlugin
             return this;
         }
 
-        public Settings Start()
+        public void Start()
         {
             startedAppId = appId;
             Console.WriteLine("Fyber started with app id " + appId + " and token " + securityToken);
-            return new Settings();
         }
 
         internal static void Request(AdFormat format)
