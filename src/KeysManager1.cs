@@ -51,7 +51,7 @@ public class KeysManager1 : MonoBehaviour
 
         // Runs only while below five keys. When full, the loop deletes the saved due time and
         // hides the countdown. It starts again only on the next Start.
-        while (GlobalData.Instance.remainingKeys < 5)
+        while (GlobalData.Instance.remainingKeys < _MAXIMUM_COUNTER_KEYS)
         {
             counterTime = long.Parse(PlayerPrefs.GetString(_KEY_COUNTER, "0"));
 
@@ -69,7 +69,7 @@ public class KeysManager1 : MonoBehaviour
                 keyToAdd = Mathf.CeilToInt(TotalGiveKeys);
 
                 // Caps the grant at the number missing from five. With 4 held, at most 1 is added.
-                keyToAdd = keyToAdd > 5 - GlobalData.Instance.remainingKeys ? 5 - GlobalData.Instance.remainingKeys : keyToAdd;
+                keyToAdd = keyToAdd > _MAXIMUM_COUNTER_KEYS - GlobalData.Instance.remainingKeys ? _MAXIMUM_COUNTER_KEYS - GlobalData.Instance.remainingKeys : keyToAdd;
 
                 if (keyToAdd >= 1)
                 {
@@ -93,7 +93,7 @@ public class KeysManager1 : MonoBehaviour
 
             // counterTime was read before any grant in this pass, so a new due time shows from the
             // next pass.
-            if (DateTime.Now.Ticks < counterTime && GlobalData.Instance.remainingKeys < 5 && keyCounter != null)
+            if (DateTime.Now.Ticks < counterTime && GlobalData.Instance.remainingKeys < _MAXIMUM_COUNTER_KEYS && keyCounter != null)
             {
                 if (!keyCounter.gameObject.activeInHierarchy)
                 {
@@ -159,10 +159,10 @@ public class KeysManager1 : MonoBehaviour
            
 
 
-            if (GlobalData.Instance.remainingKeys < 5) {
+            if (GlobalData.Instance.remainingKeys < _MAXIMUM_COUNTER_KEYS) {
                 // Example: 2 keys left means 3 missing, so the reminder is in 1800 s counted from
                 // now, not from the saved due time.
-                float numberOfKeysLeft = 5 - GlobalData.Instance.remainingKeys;
+                float numberOfKeysLeft = _MAXIMUM_COUNTER_KEYS - GlobalData.Instance.remainingKeys;
 
                 float noOfSeconds = numberOfKeysLeft * timeToGiveKey;
                 // Cancels the previous reminder so only one stays scheduled.
@@ -196,9 +196,9 @@ public class KeysManager1 : MonoBehaviour
     private void RepalishKeys() // replenish all keys in sequnnce 
     {
         // Fills to five but never lowers a higher count.
-        if (GlobalData.Instance.remainingKeys < 5)
+        if (GlobalData.Instance.remainingKeys < _MAXIMUM_COUNTER_KEYS)
         {
-            GlobalData.Instance.remainingKeys = 5;
+            GlobalData.Instance.remainingKeys = _MAXIMUM_COUNTER_KEYS;
         }
     }
 }
