@@ -34,10 +34,9 @@ public class AdsManager : MonoBehaviour {
     }
     public void WatchedAdForLevelUnlockSuccessful()
     {
-        // Despite the name, this count goes up by one per watched ad; the level unlocks once it
-        // reaches five.
-        GlobalData.Instance.SetRemainingAdsForLevel(currentLevelIdForWatchAd, GlobalData.Instance.GetRemainingAdsForLevel(currentLevelIdForWatchAd)+1);
-        if(GlobalData.Instance.GetRemainingAdsForLevel(currentLevelIdForWatchAd) >= 5)
+        // The level unlocks once five ads are watched.
+        GlobalData.Instance.SetWatchedAdsForLevel(currentLevelIdForWatchAd, GlobalData.Instance.GetWatchedAdsForLevel(currentLevelIdForWatchAd)+1);
+        if(GlobalData.Instance.GetWatchedAdsForLevel(currentLevelIdForWatchAd) >= 5)
         {
             Debug.Log("UnlockLevel");
             GlobalData.Instance.SetUnlockedLevel(currentLevelIdForWatchAd);
@@ -48,10 +47,10 @@ public class AdsManager : MonoBehaviour {
 
     public void WatchedAdForCarUnlock()
     {
-        GlobalData.Instance.SetRemainingAdsForCar(currentCarIdForWatchAd, GlobalData.Instance.GetRemainingAdsForCar(currentCarIdForWatchAd)+1);
+        GlobalData.Instance.SetWatchedAdsForCar(currentCarIdForWatchAd, GlobalData.Instance.GetWatchedAdsForCar(currentCarIdForWatchAd)+1);
         // The car unlocks only when the count equals AdsNeededToUnlock exactly;
         // currentCarIdForWatchAd indexes into Cars.
-        if (GlobalData.Instance.GetRemainingAdsForCar(currentCarIdForWatchAd) == gameObject.GetComponent<MenuNavigation>().Cars[currentCarIdForWatchAd].AdsNeededToUnlock)
+        if (GlobalData.Instance.GetWatchedAdsForCar(currentCarIdForWatchAd) == gameObject.GetComponent<MenuNavigation>().Cars[currentCarIdForWatchAd].AdsNeededToUnlock)
         {
             GlobalData.Instance.SetUnlockedCar(currentCarIdForWatchAd);
         }

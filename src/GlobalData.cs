@@ -23,11 +23,11 @@ public class GlobalData
 
     public bool IsCarUnlocked(int id) { return id == 0 || PlayerPrefs.HasKey("UnlockedCar" + id); }
 
-    public int GetRemainingAdsForLevel(int id) { return PlayerPrefs.GetInt("AdsForLevel" + id); }
+    public int GetWatchedAdsForLevel(int id) { return PlayerPrefs.GetInt("AdsForLevel" + id); }
 
-    public void SetRemainingAdsForLevel(int id, int ads) { PlayerPrefs.SetInt("AdsForLevel" + id, ads); }
+    public void SetWatchedAdsForLevel(int id, int ads) { PlayerPrefs.SetInt("AdsForLevel" + id, ads); }
 
-    public int GetRemainingAdsForCar(int id) { return PlayerPrefs.GetInt("AdsForCar" + id); }
+    public int GetWatchedAdsForCar(int id) { return PlayerPrefs.GetInt("AdsForCar" + id); }
 
-    public void SetRemainingAdsForCar(int id, int ads) { PlayerPrefs.SetInt("AdsForCar" + id, ads); }
+    public void SetWatchedAdsForCar(int id, int ads) { PlayerPrefs.SetInt("AdsForCar" + id, ads); }
 }

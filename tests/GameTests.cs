@@ -223,10 +223,10 @@ public class GameTests
         GlobalData.Instance.remainingKeys = 3;
         Find("MenuManager").SendMessage("WatchAdForLevelUnlock", 2);
         Engine.Press("Request Video");
-        Assert.Equal(2, GlobalData.Instance.GetRemainingAdsForLevel(2));
+        Assert.Equal(2, GlobalData.Instance.GetWatchedAdsForLevel(2));
         Assert.Equal(3, GlobalData.Instance.remainingKeys);
         Find("MenuManager").SendMessage("WatchAdForKeys", null);
-        Assert.Equal(2, GlobalData.Instance.GetRemainingAdsForLevel(2));
+        Assert.Equal(2, GlobalData.Instance.GetWatchedAdsForLevel(2));
         Assert.Equal(4, GlobalData.Instance.remainingKeys);
     }
 
